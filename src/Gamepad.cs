@@ -1,0 +1,20 @@
+using UnityEngine;
+
+/// <summary>
+/// Both callbacks are empty, so attaching this adds no behaviour.
+/// </summary>
+public class Gamepad : MonoBehaviour
+{
+
+    // Use this for initialization
+    void Start()
+    {
+
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+
+    }
+}
