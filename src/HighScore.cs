@@ -54,7 +54,7 @@ public class HighScore : MonoBehaviour
             // Only ten defaults exist, so amountOfHighscores must be at most 10 here.
             string[] DefaultName = { "RalbelixIsTheBest", "RalbelixIsTheBest", "RalbelixIsTheBest", "RalbelixIsTheBest", "RalbelixIsTheBest", "RalbelixIsTheBest", "RalbelixIsTheBest", "RalbelixIsTheBest", "RalbelixIsTheBest", "RalbelixIsTheBest" };
             string[] DefaultScore = { "100000", "90", "70", "60", "50", "40", "30", "20", "15", "10" };
-            using (XmlWriter writer = XmlWriter.Create(DocumentLocation + '\\' + DocumentName))
+            using (XmlWriter writer = XmlWriter.Create(Path.Combine(DocumentLocation, DocumentName)))
             {
                 writer.WriteStartDocument();
                 writer.WriteStartElement("AllHighScores");
@@ -80,7 +80,7 @@ public class HighScore : MonoBehaviour
         Names = new List<string>();
         HighScores = new List<string>();
 
-        using (XmlReader reader = XmlReader.Create(DocumentLocation + '\\' + DocumentName))
+        using (XmlReader reader = XmlReader.Create(Path.Combine(DocumentLocation, DocumentName)))
         {
             for (int y = 0; y < amountOfHighscores; y++)
             {
@@ -111,7 +111,7 @@ public class HighScore : MonoBehaviour
             }
         }
 
-        using (XmlWriter writer = XmlWriter.Create(DocumentLocation + '\\' + DocumentName))
+        using (XmlWriter writer = XmlWriter.Create(Path.Combine(DocumentLocation, DocumentName)))
         {
             writer.WriteStartDocument();
             writer.WriteStartElement("AllHighScores");
