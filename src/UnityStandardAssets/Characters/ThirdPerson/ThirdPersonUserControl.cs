@@ -207,7 +207,7 @@ namespace UnityStandardAssets.Characters.ThirdPerson
                         }
                         else
                         {
-                            // On a wrap the target moves, but currentHopPosition keeps its value.
+                            currentHopPosition = 0;
                             targetPosition = hoppingPoints[0].position ;
                             targetRotation = hoppingPoints[0].rotation;
                         }
@@ -222,6 +222,7 @@ namespace UnityStandardAssets.Characters.ThirdPerson
                         }
                         else
                         {
+                            currentHopPosition = hoppingPoints.Length - 1;
                             targetPosition = hoppingPoints[hoppingPoints.Length - 1].position;
                             targetRotation = hoppingPoints[hoppingPoints.Length - 1].rotation;
                         }
