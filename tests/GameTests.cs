@@ -236,9 +236,9 @@ public class GameTests
         {
             Transform light = GameObject.Find(name).transform;
             Quaternion q = light.rotation;
-            Vector3 to = target - light.position;
+            Vector3 to = target + light.position * -1;
             var forward = new Vector3(2 * (q.x * q.z + q.w * q.y), 2 * (q.y * q.z - q.w * q.x), 1 - 2 * (q.x * q.x + q.y * q.y));
-            Assert.Equal((to * (1 / to.magnitude)).ToString(), forward.ToString());
+            Assert.Equal((to * (1 / (float)Math.Sqrt(to.x * to.x + to.y * to.y + to.z * to.z))).ToString(), forward.ToString());
         }
     }
 
@@ -249,7 +249,7 @@ public class GameTests
         GameObject.Find("BirdParent").transform.position = new Vector3(3, 0, 4);
         Play("\n");
         Transform follower = GameObject.Find("LightTarget").transform;
-        Assert.Equal(0.1f, follower.position.magnitude, 4);
+        Assert.Equal(new Vector3(0.06f, 0, 0.08f), follower.position); // 0.1 units along
         Play("60\n");
         Assert.Equal(new Vector3(3, 0, 4), follower.position);
     }

@@ -73,7 +73,7 @@ namespace UnityEngine
     [AttributeUsage(AttributeTargets.Class, AllowMultiple = true, Inherited = true)]
     public class RequireComponent : Attribute
     {
-        public Type type;
+        internal Type type;
         public RequireComponent(Type type) { this.type = type; }
     }
 
@@ -97,7 +97,7 @@ namespace UnityEngine
         }
 
         // As Unity does, adds what [RequireComponent] names first and gives null public lists and arrays empty ones.
-        public Component AddComponent(Type type)
+        internal Component AddComponent(Type type)
         {
             foreach (RequireComponent r in type.GetCustomAttributes(typeof(RequireComponent), true))
                 if (components.All(c => !r.type.IsInstanceOfType(c))) AddComponent(r.type);
@@ -160,6 +160,6 @@ namespace UnityEngine
 
         internal void Place(Vector3 position, Quaternion rotation) { at = position; turn = rotation; }
 
-        public void LookAt(Transform target) { rotation = Quaternion.LookRotation(target.position - position); }
+        public void LookAt(Transform target) { rotation = Quaternion.LookRotation(target.position + position * -1); }
     }
 }
