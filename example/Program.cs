@@ -69,7 +69,7 @@ public static class Program
     }
 
     // Scene 0, with every component of src/ wired the way the scripts look each other up.
-    public static void BuildScene()
+    static void BuildScene()
     {
         var birdParent = new GameObject("BirdParent");
         var bird = new GameObject("Bird", typeof(ThirdPersonUserControl), typeof(AudioSource), typeof(Renderer), typeof(HighScoreNew), typeof(Gamepad));

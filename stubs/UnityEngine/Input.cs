@@ -1,4 +1,5 @@
 // Stand-in for Unity's engine (UnityEngine): the gamepad's and keyboard's input, fed frame by frame by the start.
+// Button and axis reads are internal: the CrossPlatformInputManager replacement makes them for src/.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -37,10 +38,10 @@ namespace UnityEngine
         }
 
         public static bool GetKeyDown(KeyCode key) { return GetButtonDown(key.ToString()); }
-        public static bool GetButtonDown(string name) { return held.Contains(name) && !before.Contains(name); }
-        public static bool GetButtonUp(string name) { return !held.Contains(name) && before.Contains(name); }
+        internal static bool GetButtonDown(string name) { return held.Contains(name) && !before.Contains(name); }
+        internal static bool GetButtonUp(string name) { return !held.Contains(name) && before.Contains(name); }
 
-        public static float GetAxis(string name)
+        internal static float GetAxis(string name)
         {
             float v;
             return axes.TryGetValue(name, out v) ? v : 0f;

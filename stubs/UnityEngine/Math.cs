@@ -90,7 +90,7 @@ namespace UnityEngine
 
     public struct Rect
     {
-        public float x, y, width, height;
+        internal float x, y, width, height;
         public Rect(float x, float y, float width, float height) { this.x = x; this.y = y; this.width = width; this.height = height; }
         internal bool Contains(float px, float py) { return px >= x && px < x + width && py >= y && py < y + height; }
     }
