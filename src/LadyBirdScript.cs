@@ -2,8 +2,8 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// The oldest bird sits at index 0 of spawnedBirds; each removal takes index 0 of usedLocations
-/// with it.
+/// Birds on their way out, one for each pending timer and in the same order, come first in
+/// spawnedBirds; each woo or boredom takes the next one, and index 0 of usedLocations, its spot.
 /// </summary>
 public class LadyBirdScript : MonoBehaviour {
 
@@ -22,8 +22,8 @@ public class LadyBirdScript : MonoBehaviour {
     private void SpawnBird()
     {
         bool freeLocation = true;
-        // Retries with a new random index until an unused spot turns up; it gives up only when no
-        // bird is left while a timer runs.
+        // Retries with a new random index until an unused spot turns up; it gives up when every
+        // spot is used, or when no bird is left while a timer runs.
         int newLocation = Random.Range(0, spawnLocations.Count);
         
         for(int i = 0; i < usedLocations.Count; i++)
@@ -44,7 +44,7 @@ public class LadyBirdScript : MonoBehaviour {
         {
 
             //if the spawnedBirds count is 0 but there is a timer running and it has not found a free spot...
-            if (spawnedBirds.Count == 0 && timers.Count > 0)
+            if ((spawnedBirds.Count == 0 && timers.Count > 0) || usedLocations.Count >= spawnLocations.Count)
             {
                 return;
             }
@@ -65,11 +65,11 @@ public class LadyBirdScript : MonoBehaviour {
 
     public void BirdWooed()
     {
-        if(spawnedBirds.Count > 0)
+        if(spawnedBirds.Count > timers.Count)
         {
-            spawnedBirds[0].GetComponent<Animator>().SetTime(0.24);
-            spawnedBirds[0].GetComponent<Animator>().SetBool("Explode", true);
-            spawnedBirds[0].GetComponent<Animator>().SetTime(0);
+            spawnedBirds[timers.Count].GetComponent<Animator>().SetTime(0.24);
+            spawnedBirds[timers.Count].GetComponent<Animator>().SetBool("Explode", true);
+            spawnedBirds[timers.Count].GetComponent<Animator>().SetTime(0);
             // Update removes the bird half a second later, with hearts unless bored is set by
             // then.
             timers.Add(0.5f);
@@ -86,16 +86,16 @@ public class LadyBirdScript : MonoBehaviour {
 
     public void BirdBored()
     {
-        if(spawnedBirds.Count > 0)
+        if(spawnedBirds.Count > timers.Count)
         {
-            spawnedBirds[0].GetComponent<AudioSource>().PlayOneShot(flySound);
+            spawnedBirds[timers.Count].GetComponent<AudioSource>().PlayOneShot(flySound);
 
-            spawnedBirds[0].GetComponent<Animator>().SetTime(0.24);
-            spawnedBirds[0].GetComponent<Animator>().SetBool("Boredness", true);
-            spawnedBirds[0].GetComponent<Animator>().SetTime(0);
+            spawnedBirds[timers.Count].GetComponent<Animator>().SetTime(0.24);
+            spawnedBirds[timers.Count].GetComponent<Animator>().SetBool("Boredness", true);
+            spawnedBirds[timers.Count].GetComponent<Animator>().SetTime(0);
 
 
-            spawnedBirds[0].GetComponent<flyUp>().flyingAway = true;
+            spawnedBirds[timers.Count].GetComponent<flyUp>().flyingAway = true;
             // Two seconds to fly off before Update removes it.
             timers.Add(2);
 
@@ -117,19 +117,20 @@ public class LadyBirdScript : MonoBehaviour {
         {
             timers[i] = timers[i] - Time.deltaTime;
 
-            // Any expired timer removes the oldest bird, not one tied to that timer.
-            if(timers[i] <= 0 && spawnedBirds.Count > 0)
+            // An expired timer removes the bird it was set for, which sits at the same index.
+            if(timers[i] <= 0 && spawnedBirds.Count > i)
             {
                 if(bored == false)
                 {
-                    GameObject f = Instantiate(HeartsParticlePrefab[0], spawnedBirds[0].transform.position, new Quaternion(0, 0, 0, 0)) as GameObject;
+                    GameObject f = Instantiate(HeartsParticlePrefab[0], spawnedBirds[i].transform.position, new Quaternion(0, 0, 0, 0)) as GameObject;
                     // Hearts are destroyed two seconds after they appear.
                     Destroy(f, 2);
                 }
 
-                Destroy(spawnedBirds[0]);
-                spawnedBirds.RemoveAt(0);
+                Destroy(spawnedBirds[i]);
+                spawnedBirds.RemoveAt(i);
                 timers.RemoveAt(i);
+                i--;
 
             }
         }

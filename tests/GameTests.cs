@@ -121,6 +121,8 @@ public class GameTests
             Assert.Equal(ladies.usedLocations.Distinct().Count(), ladies.usedLocations.Count);
         }
         Assert.True(Bird.LadiesWooed > 20);
+        Run("LadyBirdScript.startingAmountOfBirds=6\n"); // more ladies than spawn locations
+        Assert.Equal(5, Find<LadyBirdScript>("GameManager").spawnedBirds.Count);
     }
 
     [Fact]
@@ -134,6 +136,8 @@ public class GameTests
         Assert.Empty(Lines("Hearts"));
         Assert.Equal(3, Lines("instantiated").Length);
         Assert.Equal(2, Find<LadyBirdScript>("GameManager").spawnedBirds.Count);
+        Run(ToGame + "ThirdPersonUserControl.secondsTillBirdIsBored=3\n155\nA\n30\n"); // a woo while a bored lady flies off
+        Assert.EndsWith(", 1.0, 5.0)", Lines("Hearts(Clone): instantiated")[0]);
     }
 
     [Fact]
@@ -173,6 +177,8 @@ public class GameTests
         Assert.Equal(0.02, At("LadyBird(Clone): Explode True"));
         Assert.Equal(4, Lines("LadyBird(Clone): instantiated").Length);
         Assert.Equal(0.52, At("Hearts(Clone): instantiated"), 2);
+        Run("\nA\n\nA\n30\n"); // a second woo takes the next lady, not the leaving one
+        Assert.Equal(3, Lines("Explode True").Length); // one above, and one for each lady here
     }
 
     [Fact]
