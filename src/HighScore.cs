@@ -101,12 +101,13 @@ public class HighScore : MonoBehaviour
 
         for (int i = 0; i < amountOfHighscores; i++)
         {
-            // Entries are taken as highest first; the first one strictly lower is overwritten in
-            // place and the search stops. int.Parse throws on a score that is not a number.
+            // Entries are taken as highest first; the new one goes in before the first one strictly
+            // lower, the rest shift down, the last drops off on writing, and the search stops.
+            // int.Parse throws on a score that is not a number.
             if (int.Parse(HighScores[i]) < incomingScore)
             {
-                HighScores[i] = incomingScore.ToString();
-                Names[i] = incomingName;
+                HighScores.Insert(i, incomingScore.ToString());
+                Names.Insert(i, incomingName);
                 break;
             }
         }

@@ -220,15 +220,15 @@ public class GameTests
         string file = Path.Combine(Application.dataPath, "HighScores.xml");
         File.Delete(file);
         Run("\nHighScore.currentScore=65 HighScore.enteringHighScore=true\ntype=" + string.Concat(Enumerable.Repeat("\\b", 15)) + "Robin\nclick=210,230\n\n");
-        Assert.StartsWith("label 100000 ||| RalbelixIsTheBest | label 90 ||| RalbelixIsTheBest | label 70 ||| RalbelixIsTheBest | label 65 ||| Robin |",
+        Assert.StartsWith("label 100000 ||| RalbelixIsTheBest | label 90 ||| RalbelixIsTheBest | label 70 ||| RalbelixIsTheBest | label 65 ||| Robin | label 60 ||| RalbelixIsTheBest |",
             Last("GameManager: GUI"));
         Run("\n");
         var table = Find<HighScore>("GameManager");
-        Assert.Equal(new[] { "100000", "90", "70", "65", "50", "40", "30", "20", "15", "10" }, table.HighScores);
+        Assert.Equal(new[] { "100000", "90", "70", "65", "60", "50", "40", "30", "20", "15" }, table.HighScores);
         Assert.Equal("Robin", table.Names[3]);
         table.SetHighScore(5, "Nobody"); // beats none
         Assert.DoesNotContain("Nobody", File.ReadAllText(file));
-        Assert.Equal("10", table.HighScores[9]);
+        Assert.Equal("15", table.HighScores[9]);
     }
 
     [Fact]
