@@ -343,11 +343,11 @@ namespace UnityStandardAssets.Characters.ThirdPerson
             {
                 float speedDecrease = 0;
                 int trackeddrpoints = 0;
-                // Both stick clicks use the count of "ThumbstickLeft" in the window. Every copy
-                // lowers the caw pitch by 0.2, so two copies play at 0.8.
+                // Each stick click counts its own copies in the window. Every copy lowers the caw
+                // pitch by 0.2, so one copy plays at 0.8.
                 for (int i = 0; i < trackedButtons.Count; i++)
                 {
-                    if (trackedButtons[i] == "ThumbstickLeft")
+                    if (trackedButtons[i] == (CrossPlatformInputManager.GetButtonDown("ThumbstickLeft") ? "ThumbstickLeft" : "ThumbstickRight"))
                     {
                         trackeddrpoints++;
                     }
@@ -368,7 +368,7 @@ namespace UnityStandardAssets.Characters.ThirdPerson
                 int trackeddrpoints = 0;
                 for (int i = 0; i < trackedButtons.Count; i++)
                 {
-                    if (trackedButtons[i] == "ThumbstickLeft")
+                    if (trackedButtons[i] == (CrossPlatformInputManager.GetButtonUp("ThumbstickLeft") ? "ThumbstickLeft" : "ThumbstickRight"))
                     {
                         trackeddrpoints++;
                     }
