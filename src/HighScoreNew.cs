@@ -161,9 +161,7 @@ public class HighScoreNew : MonoBehaviour
 
     public string SetName()
     {
-        string n = "Stuff";
-        n = nameField[highScorePosition].text;
-        return n;
+        return nameField[highScorePosition].text;
     }
 
     void ResetScene()

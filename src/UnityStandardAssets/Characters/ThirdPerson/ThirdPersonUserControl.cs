@@ -165,28 +165,22 @@ namespace UnityStandardAssets.Characters.ThirdPerson
 
         private void ladyFlyAway()
         {
-            GameObject gm = GameObject.Find("GameManager");
-            var lbs = gm.GetComponent<LadyBirdScript>();
-            lbs.BirdWooed();
+            GameObject.Find("GameManager").GetComponent<LadyBirdScript>().BirdWooed();
             boredTimer = 0;
             LadiesWooed++;
         }
 
         private void ladyBored()
         {
-            GameObject gm = GameObject.Find("GameManager");
-            var lbs = gm.GetComponent<LadyBirdScript>();
-            lbs.BirdBored();
+            GameObject.Find("GameManager").GetComponent<LadyBirdScript>().BirdBored();
             boredTimer = 0;
         }
         
         private void MainLoop()
         {
-            GameObject gm = GameObject.Find("GameManager");
-            var lbs = gm.GetComponent<LadyBirdScript>();
             // The state advances by its enum order, so MAIN_GAME_LOOP becomes END once no spawned
             // birds remain. This check runs before the rest of the loop for that frame.
-            if (lbs.spawnedBirds.Count <= 0)  
+            if (GameObject.Find("GameManager").GetComponent<LadyBirdScript>().spawnedBirds.Count <= 0)  
                 this.gamestate += 1;
 
             hopTimer += Time.deltaTime;
@@ -256,9 +250,7 @@ namespace UnityStandardAssets.Characters.ThirdPerson
             GameObject.Find("CameraParent").GetComponent<Animator>().SetFloat("SpeedModifier", meter / 100);
             GameObject.Find("PFXManager").GetComponent<Animator>().SetFloat("SpeedModifier", meter / 100);
 
-            AudioSource[] temp;
-            temp = GameObject.Find("AmbientSFX").GetComponents<AudioSource>();
-            foreach (AudioSource audio in temp)
+            foreach (AudioSource audio in GameObject.Find("AmbientSFX").GetComponents<AudioSource>())
             {
                 if (audio.clip.name == "Drums")
                 {
@@ -320,7 +312,7 @@ namespace UnityStandardAssets.Characters.ThirdPerson
                 currentPoints += normalPointsPerSecond * Time.deltaTime;
                 // Moving toward the sweet spot fades the color from white to green. Halfway to
                 // lowerNormalZone gives an even mix.
-                targetColor = Color.Lerp(defaultWhite, defaultGreen, ((float)meter / (float)lowerNormalZone));
+                targetColor = Color.Lerp(defaultWhite, defaultGreen, meter / lowerNormalZone);
             }
             else if (meter <= sweetSpot)
             {
