@@ -122,9 +122,9 @@ public class LadyBirdScript : MonoBehaviour {
             {
                 if(bored == false)
                 {
-                    GameObject f = Instantiate(HeartsParticlePrefab[0], spawnedBirds[i].transform.position, new Quaternion(0, 0, 0, 0)) as GameObject;
+                    GameObject hearts = Instantiate(HeartsParticlePrefab[0], spawnedBirds[i].transform.position, new Quaternion(0, 0, 0, 0)) as GameObject;
                     // Hearts are destroyed two seconds after they appear.
-                    Destroy(f, 2);
+                    Destroy(hearts, 2);
                 }
 
                 Destroy(spawnedBirds[i]);

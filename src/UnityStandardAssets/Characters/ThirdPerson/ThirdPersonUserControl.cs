@@ -334,17 +334,17 @@ namespace UnityStandardAssets.Characters.ThirdPerson
             if (CrossPlatformInputManager.GetButtonDown("ThumbstickLeft") || CrossPlatformInputManager.GetButtonDown("ThumbstickRight"))
             {
                 float speedDecrease = 0;
-                int trackeddrpoints = 0;
+                int copiesInWindow = 0;
                 // Each stick click counts its own copies in the window. Every copy lowers the caw
                 // pitch by 0.2, so one copy plays at 0.8.
                 for (int i = 0; i < trackedButtons.Count; i++)
                 {
                     if (trackedButtons[i] == (CrossPlatformInputManager.GetButtonDown("ThumbstickLeft") ? "ThumbstickLeft" : "ThumbstickRight"))
                     {
-                        trackeddrpoints++;
+                        copiesInWindow++;
                     }
                 }
-                for (int i = 0; i < trackeddrpoints; i++)
+                for (int i = 0; i < copiesInWindow; i++)
                 {
                     speedDecrease += 0.2f;
                 }
@@ -357,15 +357,15 @@ namespace UnityStandardAssets.Characters.ThirdPerson
             if (CrossPlatformInputManager.GetButtonUp("ThumbstickLeft") || CrossPlatformInputManager.GetButtonUp("ThumbstickRight"))
             {
                 float speedDecrease = 0;
-                int trackeddrpoints = 0;
+                int copiesInWindow = 0;
                 for (int i = 0; i < trackedButtons.Count; i++)
                 {
                     if (trackedButtons[i] == (CrossPlatformInputManager.GetButtonUp("ThumbstickLeft") ? "ThumbstickLeft" : "ThumbstickRight"))
                     {
-                        trackeddrpoints++;
+                        copiesInWindow++;
                     }
                 }
-                for (int i = 0; i < trackeddrpoints; i++)
+                for (int i = 0; i < copiesInWindow; i++)
                 {
                     speedDecrease += 0.2f;
                 }
@@ -378,15 +378,15 @@ namespace UnityStandardAssets.Characters.ThirdPerson
             if (CrossPlatformInputManager.GetButtonDown("GamepadRB"))
             {
                 float speedDecrease = 0;
-                int trackeddrpoints = 0;
+                int copiesInWindow = 0;
                 for (int i = 0; i < trackedButtons.Count; i++)
                 {
                     if (trackedButtons[i] == "GamepadRB")
                     {
-                        trackeddrpoints++;
+                        copiesInWindow++;
                     }
                 }
-                for (int i = 0; i < trackeddrpoints; i++)
+                for (int i = 0; i < copiesInWindow; i++)
                 {
                     speedDecrease += 0.2f;
                 }
@@ -398,15 +398,15 @@ namespace UnityStandardAssets.Characters.ThirdPerson
             if (CrossPlatformInputManager.GetButtonDown("GamepadLB"))
             {
                 float speedDecrease = 0;
-                int trackeddrpoints = 0;
+                int copiesInWindow = 0;
                 for (int i = 0; i < trackedButtons.Count; i++)
                 {
                     if (trackedButtons[i] == "GamepadLB")
                     {
-                        trackeddrpoints++;
+                        copiesInWindow++;
                     }
                 }
-                for (int i = 0; i < trackeddrpoints; i++)
+                for (int i = 0; i < copiesInWindow; i++)
                 {
                     speedDecrease += 0.2f;
                 }
@@ -426,19 +426,17 @@ namespace UnityStandardAssets.Characters.ThirdPerson
                         if (trackedButtons[j] == buttons[i]) 
                             currentButtonAmount++;
                     }
-                    // This local shadows the score field and only holds the repeat penalty. The
-                    // score is not touched here.
-                    float currentPoints = 0;
+                    float penalty = 0;
                     for (int j = 0; j < currentButtonAmount; j++)
                     {
-                        currentPoints += demeritPoints;
+                        penalty += demeritPoints;
                     }
 
                     // A press gains buttonPoints minus demeritPoints for each copy of it still in
                     // the history. With buttonPoints 10, demeritPoints 3 and two earlier copies,
                     // it adds 4. The gain can go negative; the clamp at the end of MainLoop keeps
                     // the meter at 0 or above.
-                    meter += buttonPoints - currentPoints;
+                    meter += buttonPoints - penalty;
                     // trackedButtons is a sliding window of the last amountOfTrackedButtons moves,
                     // oldest first. Only moves still in the window count as repeats.
                     if (trackedButtons.Count >= this.amountOfTrackedButtons)
@@ -479,16 +477,16 @@ namespace UnityStandardAssets.Characters.ThirdPerson
 						            if (trackedButtons[j] == "GamepadLT")
 						                currentButtonAmount++;
 						        }
-						        float currentPoints = 0;
+						        float penalty = 0;
 						        float speedDecrease = 0;
                                 for (int j = 0; j < currentButtonAmount; j++)
                                 {
-                                    currentPoints += demeritPoints;
+                                    penalty += demeritPoints;
                                     speedDecrease += 0.2f;
                                 }
 						        // Each earlier copy in the window costs demeritPoints and also
 						        // lowers the caw pitch by 0.2.
-						        meter += buttonPoints - currentPoints;
+						        meter += buttonPoints - penalty;
                                 
                                 int rand = UnityEngine.Random.Range(0, caws.Count);
                                 GetComponent<AudioSource>().Stop();
@@ -509,14 +507,14 @@ namespace UnityStandardAssets.Characters.ThirdPerson
 						            if (trackedButtons[j] == "GamepadRT")
 						                currentButtonAmount++;
 						        }
-						        float currentPoints = 0;
+						        float penalty = 0;
 						        float speedDecrease = 0;
 						        for (int j = 0; j < currentButtonAmount; j++)
 						        {
-						            currentPoints += demeritPoints;
+						            penalty += demeritPoints;
 						            speedDecrease += 0.2f;
 						        }
-						        meter += buttonPoints - currentPoints;
+						        meter += buttonPoints - penalty;
 
 						        int rand = UnityEngine.Random.Range(0, caws.Count);
 						        GetComponent<AudioSource>().Stop();
@@ -539,16 +537,16 @@ namespace UnityStandardAssets.Characters.ThirdPerson
 							}
 
 
-							float currentPoints = 0;
+							float penalty = 0;
 							for (int j = 0; j < currentAxisAmount; j++)
 							{
-								currentPoints += demeritPoints;
+								penalty += demeritPoints;
 							}
 
 
 							// Stick axes use axisPoints rather than buttonPoints, with the same
 							// repeat penalty.
-							meter += axisPoints - currentPoints;
+							meter += axisPoints - penalty;
 							if (trackedButtons.Count >= this.amountOfTrackedButtons)
 								trackedButtons.RemoveAt(0);
 							trackedButtons.Add(axis[i]);
